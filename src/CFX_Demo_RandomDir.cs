@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CFX_Demo_RandomDir : MonoBehaviour
+{
+	public Vector3 min = new Vector3 (0.0f, 0.0f, 0.0f);
+	public Vector3 max = new Vector3 (0.0f, 360.0f, 0.0f);
+
+	void Start() {
+		// Each axis is drawn independently within its own range; the defaults only spin around Y.
+		transform.eulerAngles = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+	}
+}

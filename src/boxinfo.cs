@@ -1,0 +1,12 @@
+using UnityEngine;
+
+#region 箱子信息
+/// <summary>
+/// Sits on box1..boxN markers, and myStye picks which prefab SceneManager spawns.
+/// </summary>
+public class boxinfo : MonoBehaviour {
+	
+	public Boxstye myStye;
+    public float howMuchMoney;
+}
+#endregion

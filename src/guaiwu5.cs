@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class guaiwu5 : MonoBehaviour {
+	public GameObject throwthing;
+	public GameObject throwthing_bone;
+	// Use this for initialization
+	void Start () {
+		play_1();
+	}
+	
+	public void play_1(){
+		animation.Play("idle");		
+	}
+	public void play_2(){
+		animation.Play("attack1");
+		
+		// Calls play_3 after the clip so the prop hides once the throw has played.
+		Invoke("play_3",animation["attack1"].length);
+		
+	}
+	
+	public void play_3(){
+		animation.Play("idle");
+		throwthing.SetActive(false);
+		throwthing_bone.SetActive(false);
+	}
+	
+}

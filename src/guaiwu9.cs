@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class guaiwu9 : MonoBehaviour {
+	public GameObject attackArm;
+	public GameObject attackArm_bone;
+	public GameObject idleArm;
+	public GameObject idleArm_bone;
+	
+	
+	// Use this for initialization
+	void Start () {
+		
+		// Forces the idle pose so only the idle arm and bone show from the first frame.
+		play_1();
+	}
+	public void play_1(){
+		animation.Play("idle");		
+		attackArm.SetActive(false);
+		attackArm_bone.SetActive(false);	
+		idleArm.SetActive(true);
+		idleArm_bone.SetActive(true);
+	}
+	public void play_2(){
+		animation.Play("attack1");
+		attackArm.SetActive(true);
+		attackArm_bone.SetActive(true);
+		idleArm.SetActive(false);
+		idleArm_bone.SetActive(false);	
+		
+		Invoke("play_1",animation["attack1"].length);
+	}
+}
