@@ -1,6 +1,13 @@
 using UnityEngine;
 
 /// <summary>
+/// An end of an Edge.
+/// </summary>
+public class Point {
+	public Vector3 position;
+}
+
+/// <summary>
 /// Edge from point0 to point1; line is that offset, fixed at construction.
 /// </summary>
 public class Edge {

@@ -1,5 +1,30 @@
 using UnityEngine;
 
+/// <summary>
+/// Only Walk moves the player; SceneManager switches between them at each mission.
+/// </summary>
+public enum PlayerState
+{
+    Walk,
+    Stop
+}
+
+/// <summary>
+/// What a scoring hit was; adFenshu picks the floating label's colour from it.
+/// </summary>
+public enum HitTypes
+{
+    box,
+    chicken,
+    enemyhead,
+    enemy,
+    hostage,
+    hostagehead,
+    knife,
+    mouse,
+    savehostage
+}
+
 public class playerstate : MonoBehaviour
 {
     public static int health = 3;
