@@ -300,6 +300,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }
+		public static float realtimeSinceStartup { get; internal set; }
 	}
 
 	public static class Input
@@ -423,6 +424,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
+			Time.realtimeSinceStartup += 1f / 60f;
 			Input.mouseDown = tap.HasValue;
 			if (tap.HasValue) Input.mousePosition = tap.Value;
 			Input.keys.Clear();
