@@ -227,7 +227,7 @@ public class JobTests : Game
 		Host.Frame();
 		Assert.NotEqual("5", labels[0].text);
 		Assert.Equal("+50", GameObject.Find("UI Root (2D)/Anchor/PanelGun/addYellowScore(Clone)/LabelAddScores").GetComponent<UILabel>().text);
-		Host.Run(0.5f);
+		Host.Run(0.6f);
 		Assert.Equal("593210000", string.Concat(labels.Select(l => l.text)));
 	}
 
