@@ -187,7 +187,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time }); }
 		public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == (object)this); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Host.invokes.Any(i => i.owner == (object)this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.Start(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName)
@@ -196,7 +195,6 @@ namespace UnityEngine
 			return Host.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName) { foreach (var c in Host.routines.Where(r => r.owner == (object)this && r.name == methodName)) c.done = true; }
-		public void StopAllCoroutines() { foreach (var c in Host.routines.Where(r => r.owner == (object)this)) c.done = true; }
 		public static void print(object message) { System.Console.WriteLine(message); }
 	}
 
@@ -211,7 +209,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 		public Transform parent
 		{
 			get { return p; }
@@ -235,7 +232,6 @@ namespace UnityEngine
 			p = value;
 			if (p != null) p.children.Add(this);
 		}
-		public Transform root { get { return p == null ? this : p.root; } }
 		public Matrix4x4 localToWorldMatrix { get { var m = Matrix4x4.TRS(lp, lr, ls); return p == null ? m : p.localToWorldMatrix * m; } }
 		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 		public Vector3 position
@@ -265,7 +261,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string name) { return FindChild(name); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void Rotate(Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles); }
@@ -641,7 +636,7 @@ namespace UnityEngine
 		{
 			for (var t = src.GetType(); t != typeof(Object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized && (f.IsPublic || t.Assembly == typeof(Host).Assembly))
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || t.Assembly == typeof(Host).Assembly))
 						f.SetValue(dst, Remap(f.GetValue(src), map));
 		}
 

@@ -20,7 +20,6 @@ namespace UnityEngine
 		List<AnimationState> states = new List<AnimationState>();
 		public void AddClip(AnimationClip clip, string newName) { states.Add(new AnimationState { name = newName, length = clip.length }); }
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
-		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
 		public bool Play(string animation)
 		{
@@ -62,7 +61,6 @@ namespace UnityEngine
 		internal override void OnActivated() { if (playOnAwake) Play(); }
 		public void Play() { started = Time.time; }
 		public void Play(bool withChildren) { foreach (var ps in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) ps.Play(); }
-		public void Stop() { started = -1; }
 		public bool isPlaying { get { return started >= 0 && Time.time - started < duration; } }
 		public bool IsAlive(bool withChildren) { return (withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }).Any(ps => ps.isPlaying); }
 	}
@@ -81,7 +79,6 @@ namespace UnityEngine
 		public Texture mainTexture;
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { float v; return floats.TryGetValue(propertyName, out v) ? v : 0f; }
 	}
 
 	public class Renderer : Component

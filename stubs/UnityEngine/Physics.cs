@@ -45,10 +45,8 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool useGravity = true;
-		public bool isKinematic;
-		public float mass = 1f;
 		public float drag;
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { velocity += force / mass * Time.fixedDeltaTime; }
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { velocity += force * Time.fixedDeltaTime; }
 	}
 
 	public struct RaycastHit
@@ -123,7 +121,7 @@ namespace UnityEngine
 		{
 			if (dt <= 0) return;
 			var bodies = Host.components.OfType<Rigidbody>().Where(b => !b.destroyed && b.gameObject.activeInHierarchy).ToList();
-			foreach (var b in bodies.Where(b => !b.isKinematic))
+			foreach (var b in bodies)
 			{
 				if (b.useGravity) b.velocity += gravity * dt;
 				b.velocity *= Mathf.Clamp01(1 - b.drag * dt);
@@ -181,14 +179,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public static Camera main
-		{
-			get
-			{
-				var cams = Host.components.OfType<Camera>().Where(c => !c.destroyed && c.gameObject.activeInHierarchy).ToList();
-				return cams.FirstOrDefault(c => c.tag == "MainCamera") ?? cams.FirstOrDefault();
-			}
-		}
 		float TanHalf { get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 		float Aspect { get { return (float)Screen.width / Screen.height; } }
 
