@@ -144,9 +144,9 @@ namespace UnityEngine
 					{
 						collider = other.Item1,
 						transform = other.Item2 != null ? other.Item2.transform : other.Item1.transform,
-						contacts = new[] { new ContactPoint { point = point, normal = (a - o).normalized } }
+						contacts = new[] { new ContactPoint { point = point, normal = (a - o).normalized } },
+						body = mine.Item2
 					});
-					enter[enter.Count - 1].body = mine.Item2;
 				}
 			touching = now;
 			foreach (var c in enter) if (!c.body.destroyed) Host.Deliver(c.body.gameObject, "OnCollisionEnter", c);
