@@ -1,7 +1,7 @@
 // The example's level-1 world: the nine maps of route sections, the zombie, knife, box and
 // branch-sign prefabs and their effects, all built in code with blank art (Scenes.Level1 calls
-// World.Build). Layers and tags follow /work/notes/common.md: 10 shootable, 11 knife throwers,
-// 14 floor, boxes, pickups, sign and knives.
+// World.Build). Layers and tags: 10 shootable, 11 knife throwers, 14 floor, boxes, pickups,
+// sign and knives.
 using UnityEngine;
 
 public static class World
