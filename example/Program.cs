@@ -70,7 +70,7 @@ static class Program
 
 	static bool InView(Vector3 p) { return System.Math.Abs(p.x) <= 400 && System.Math.Abs(p.y) <= 240; }
 
-	// The screen as text: panels on screen, targets in view, then the state.
+	// The screen as text: panels on screen, buttons, targets in view, then the state.
 	static void Look()
 	{
 		GameObject root = GameObject.Find("UI Root (2D)");
@@ -84,6 +84,14 @@ static class Program
 					if (InView(root.transform.InverseTransformPoint(w.transform.position)))
 						items.Add(w is UILabel ? w.name + "=\"" + ((UILabel)w).text + "\"" : w.name + "=" + w.width);
 				if (items.Count > 0) System.Console.WriteLine(panel.name + ": " + Compact(items));
+			}
+		// The buttons a tap can press (widgets with an enabled collider) with their screen points.
+		if (root != null)
+			foreach (BoxCollider c in Object.FindObjectsOfType<BoxCollider>())
+			{
+				Vector3 p = root.transform.InverseTransformPoint(c.transform.TransformPoint(c.center));
+				if (c.enabled && c.GetComponent<UIWidget>() != null && InView(p))
+					System.Console.WriteLine("  button " + c.name + " " + (int)System.Math.Round(p.x + 400) + "," + (int)System.Math.Round(p.y + 240));
 			}
 
 		GameObject player = GameObject.FindWithTag("Player");

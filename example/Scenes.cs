@@ -42,11 +42,14 @@ public static class Scenes
 		return l;
 	}
 
-	// A button: a sprite with a collider (NGUI sends the button's message to UIManager).
-	static UISprite Button(string name, Transform parent, float x, float y, int w = 120, int h = 60)
+	// A button: a sprite with a collider whose click sends the message to the target.
+	static UISprite Button(string name, Transform parent, float x, float y, GameObject target, string message, int w = 120, int h = 60)
 	{
 		UISprite s = Sprite(name, parent, x, y, w, h);
 		Add<BoxCollider>(s.gameObject).size = new Vector3(w, h, 1);
+		UIButtonMessage click = Add<UIButtonMessage>(s.gameObject);
+		click.target = target;
+		click.functionName = message;
 		return s;
 	}
 
@@ -116,10 +119,12 @@ public static class Scenes
 		// (changegun) before UIManager.Start draws the round icons, so both come before UIManager.
 		LevelManager lm = Add<LevelManager>(Make("LevelManager", null, Vector3.zero));
 		SceneManager sm = Add<SceneManager>(Make("SceneManager", null, Vector3.zero));
+		GameObject uiGo = Make("UIManager", null, Vector3.zero); // the buttons' target; its scripts come last
 
 		Transform anchor = UIAnchor();
 		GameObject uiRoot = anchor.parent.gameObject;
 		Add<KVUImanagerGame>(uiRoot);
+		Add<UICamera>(uiRoot);
 
 		// Prefabs of the UI: under an inactive holder.
 		GameObject uiPrefabs = Make("UIPrefabs", anchor, new Vector3(0, 2000, 0));
@@ -139,9 +144,9 @@ public static class Scenes
 		Transform withgun = Make("withgun", gp, new Vector3(-300, -100, 0)).transform;
 		Sprite("SpriteGunArt", withgun, 250, -170, 300, 140);
 		GameObject danjia = Make("danjia", withgun, new Vector3(-260, -200, 0)); // no UISprite here: deletebullet destroys every UISprite under it
-		UISprite reloadButton = Button("ButtonReload", withgun, -340, -120, 90, 90); // sends reloadForButton to "gun"
+		UISprite reloadButton = Button("ButtonReload", withgun, -340, -120, null, "reloadForButton", 90, 90); // its target, "gun", comes later
 		Add<reloadrotate>(Sprite("reloadIcon", reloadButton.transform, 0, 0, 70, 70).gameObject);
-		Button("SpritePAUSE", gp, 462, 294, 70, 70); // sends gamePause to UIManager
+		Button("SpritePAUSE", gp, 462, 294, uiGo, "gamePause", 70, 70);
 		UISprite money = Sprite("SpriteMONEY", gp, -550, 280, 160, 50);
 		UILabel coinLabel = Label("LabelMoney", money.transform, 20, 0, "0");
 		Transform bg = Sprite("SpriteBG", gp, 760, -320, 300, 120).transform;
@@ -174,37 +179,37 @@ public static class Scenes
 		// ---- menu panels. Hidden panels wait off the view (y 480; the gift panel at x 800).
 		UIPanel panelGotoplay = Panel("panelGotoplay", anchor, 0, 0);
 		Transform menu = panelGotoplay.transform;
-		Button("SpriteGift", menu, -310, -50);      // menuGift
-		Button("SpriteUpgrade", menu, -325, -185);  // menuUpgrade
-		UISprite play = Button("SpritePlay", menu, -10, 47, 200, 100); // gamePlay
+		Button("SpriteGift", menu, -310, -50, uiGo, "menuGift");
+		Button("SpriteUpgrade", menu, -325, -185, uiGo, "menuUpgrade");
+		UISprite play = Button("SpritePlay", menu, -10, 47, uiGo, "gamePlay", 200, 100);
 		Add<UIshanshuo>(play.gameObject).shanshuoTime = 5f;
 		Label("LabelPlay", play.transform, 0, 0, "PLAY");
 		GameObject star = Sprite("menuStar", play.transform, 0, 0, 240, 240).gameObject; // a spinning glow
 		Add<CFX_Demo_RotateCamera>(star).rotationCenter = star.transform;
-		Button("SpriteShop", menu, 330, -185);      // menuShop
-		Button("SpriteExit", menu, -350, 190, 80, 60); // Exit
-		Button("SpriteMore", menu, 330, 40, 80, 60);   // MoreGame
-		Button("SpriteRate", menu, 330, 110, 80, 60);  // Rate
-		Button("SpriteShare", menu, 325, 180, 80, 60); // Share
+		Button("SpriteShop", menu, 330, -185, uiGo, "menuShop");
+		Button("SpriteExit", menu, -350, 190, uiGo, "Exit", 80, 60);
+		Button("SpriteMore", menu, 330, 40, uiGo, "MoreGame", 80, 60);
+		Button("SpriteRate", menu, 330, 110, uiGo, "Rate", 80, 60);
+		Button("SpriteShare", menu, 325, 180, uiGo, "Share", 80, 60);
 
 		UIPanel panelGift = Panel("panelGift", anchor, 800, 0);
-		Button("giftbacktomenu", panelGift.transform, -350, 190, 80, 60);
-		Button("giftCode", panelGift.transform, -120, -120, 160, 60);
-		Button("giftSpree", panelGift.transform, 120, -120, 160, 60);
+		Button("giftbacktomenu", panelGift.transform, -350, 190, uiGo, "giftbacktomenu", 80, 60);
+		Button("giftCode", panelGift.transform, -120, -120, uiGo, "giftCode", 160, 60);
+		Button("giftSpree", panelGift.transform, 120, -120, uiGo, "giftSpree", 160, 60);
 
 		UIPanel panelShop = Panel("panelShop", anchor, 0, 480);
 		Transform shop = panelShop.transform;
-		foreach (string n in new[] { "shopBacktoMenu", "shopBacktoPause", "shopBacktoIfrelive", "shopBacktoUpgrade" }) Button(n, shop, -350, 190, 80, 60);
-		Button("shopToMenu", shop, 350, 190, 80, 60);
+		foreach (string n in new[] { "Menu", "Pause", "Ifrelive", "Upgrade" }) Button("shopBackto" + n, shop, -350, 190, uiGo, "shopBackTo" + n, 80, 60);
+		Button("shopToMenu", shop, 350, 190, uiGo, "shopToMenu", 80, 60);
 		UILabel shopMoney = Label("LabelMoney", shop, 0, 190, "0");
 		UILabel[] buyCoinsNum = new UILabel[4];
 		int[] packs = { 1000, 3000, 6000, 12000 };
-		for (int i = 0; i < 4; i++) buyCoinsNum[i] = Label("LabelCoins", Button("Buy" + (i + 1), shop, -270 + i * 180, 0, 150, 200).transform, 0, 40, "" + packs[i]);
+		for (int i = 0; i < 4; i++) buyCoinsNum[i] = Label("LabelCoins", Button("Buy" + (i + 1), shop, -270 + i * 180, 0, uiGo, "Buy" + (i + 1), 150, 200).transform, 0, 40, "" + packs[i]);
 
 		UIPanel panelUpgrade = Panel("panelUpgrade", anchor, 0, 480);
 		Transform up = panelUpgrade.transform;
-		foreach (string n in new[] { "upgradeBackGameover", "upgradeBackPause", "upgradeBackMenu" }) Button(n, up, -350, 190, 80, 60);
-		Button("upgradeToShop", up, 350, 190, 80, 60);
+		foreach (string n in new[] { "upgradeBackGameover", "upgradeBackPause", "upgradeBackMenu" }) Button(n, up, -350, 190, uiGo, n, 80, 60);
+		Button("upgradeToShop", up, 350, 190, uiGo, "upgradeToShop", 80, 60);
 		UILabel upgradeMoney = Label("LabelMoney", up, 0, 200, "0");
 		GameObject scrollCam = Make("UpgradeScroll", up, new Vector3(110, 2259, 0)); // the scroll view's position
 		Add<Screenforsmoothcamera>(scrollCam);
@@ -221,7 +226,7 @@ public static class Scenes
 			bars[i] = Sprite(rows[i] + "_Sprite", row, 40, 0, 0, 30);
 			bars[i].pivot = UIWidget.Pivot.Left;
 			prices[i] = Label(rows[i] + "_Label", row, 330, 0, "0");
-			Button(buy[i], row, 470, 0, 100, 36); // sends its upgrade method to UIManager
+			Button(buy[i], row, 470, 0, uiGo, buy[i], 100, 36);
 		}
 		lm.lifeStars_Sprite = bars[0]; lm.lifeStars_Label = prices[0]; lm.lifestars = icons[0];
 		lm.maxBullet_Sprite = bars[1]; lm.maxBullet_Label = prices[1]; lm.maxbullet = icons[1];
@@ -234,18 +239,18 @@ public static class Scenes
 
 		UIPanel panelIfExchange = Panel("panelIfExchange", anchor, 0, 480);
 		Label("LabelExchange", panelIfExchange.transform, 0, 60, "Not enough coins. Get more?");
-		Button("ifexchangeYes", panelIfExchange.transform, -120, -60);
-		Button("ButtonNotoIfrelive", panelIfExchange.transform, 120, -60); // ifexchangeNotoIfrelive
-		Button("ButtonNotoUpgrade", panelIfExchange.transform, 120, -60);  // ifexchangeNotoUpgrde
+		Button("ifexchangeYes", panelIfExchange.transform, -120, -60, uiGo, "ifexchangeYes");
+		Button("ButtonNotoIfrelive", panelIfExchange.transform, 120, -60, uiGo, "ifexchangeNotoIfrelive");
+		Button("ButtonNotoUpgrade", panelIfExchange.transform, 120, -60, uiGo, "ifexchangeNotoUpgrde");
 
 		UIPanel panelIfRelive = Panel("panelIfRelive", anchor, 0, 480);
 		UILabel reliveLabel = Label("reliveLabel", panelIfRelive.transform, 0, 60, "$100");
-		Button("ifreliveYes", panelIfRelive.transform, -120, -60);
-		Button("ifreliveNo", panelIfRelive.transform, 120, -60);
+		Button("ifreliveYes", panelIfRelive.transform, -120, -60, uiGo, "ifreliveYes");
+		Button("ifreliveNo", panelIfRelive.transform, 120, -60, uiGo, "ifreliveNo");
 
 		UIPanel panelBeforePlay = Panel("panelBeforePlay", anchor, 0, 480);
 		UILabel beforeMoney = Label("LabelMoney", panelBeforePlay.transform, 0, 190, "0");
-		Button("beforePlayCha", panelBeforePlay.transform, 0, -120, 200, 80);
+		Button("beforePlayCha", panelBeforePlay.transform, 0, -120, uiGo, "beforePlayCha", 200, 80);
 
 		UIPanel panel321Shoot = Panel("panel321Shoot", anchor, 0, 0);
 		Label("Label321", panel321Shoot.transform, 0, 0, "3 2 1 Shoot!");
@@ -253,7 +258,7 @@ public static class Scenes
 
 		UIPanel panelPause = Panel("panelPause", anchor, 0, 480);
 		string[] pauseButtons = { "pauseResume", "pauseShop", "pauseUpgrade", "pauseHome" };
-		for (int i = 0; i < 4; i++) Button(pauseButtons[i], panelPause.transform, 0, 120 - i * 80, 200, 60);
+		for (int i = 0; i < 4; i++) Button(pauseButtons[i], panelPause.transform, 0, 120 - i * 80, uiGo, pauseButtons[i], 200, 60);
 
 		UIPanel panelGameOver = Panel("panelGameOver", anchor, 0, 480);
 		Transform over = panelGameOver.transform;
@@ -263,7 +268,7 @@ public static class Scenes
 		UISprite tlkRecord = Sprite("TLK_record", over, 200, 20, 60, 30);
 		odoRecord.gameObject.SetActive(false); ctfRecord.gameObject.SetActive(false); tlkRecord.gameObject.SetActive(false);
 		string[] overButtons = { "gameoverMenu", "gameoverRetry", "gameoverUpgrade" };
-		for (int i = 0; i < 3; i++) Button(overButtons[i], over, -200 + i * 200, -150, 160, 60);
+		for (int i = 0; i < 3; i++) Button(overButtons[i], over, -200 + i * 200, -150, uiGo, overButtons[i], 160, 60);
 
 		UI2DSprite yinying = Add<UI2DSprite>(Make("Yinying", anchor, Vector3.zero)); // the shade behind dialogs
 		yinying.width = 800; yinying.height = 480;
@@ -344,6 +349,7 @@ public static class Scenes
 		GameObject flash = Make("MuzzleFlash", gunGo.transform, new Vector3(0, 0, 0.5f));
 		Add<MuzzleFlash>(flash);
 		Add<ParticleEmitter>(Make("flash", flash.transform, Vector3.zero));
+		reloadButton.GetComponent<UIButtonMessage>().target = gunGo;
 		ps.gun = gunGo;
 		gm.player = player;
 
@@ -356,7 +362,6 @@ public static class Scenes
 		World.Build(sm, player);
 
 		// ---- UIManager last (see the top). PaymentSDK answers to it by its name.
-		GameObject uiGo = Make("UIManager", null, Vector3.zero);
 		Add<AudioSource>(uiGo);
 		UIManager ui = Add<UIManager>(uiGo);
 		ui.panelPause = panelPause; ui.panelGameOver = panelGameOver; ui.panelGun = panelGun; ui.panelGotoplay = panelGotoplay;

@@ -160,7 +160,10 @@ public class JobTests : Game
 		Host.Tap(400, 470);
 		Host.Frame();
 		Assert.True(gun.noBullet_2.activeSelf);
-		Send("gun", "reloadForButton");
+		Host.Run(0.5f); // the gun panel has slid in
+		Host.Tap(60, 120); // the reload button: it reloads, and the tap does not fire
+		Host.Frame();
+		Assert.Equal("ButtonReload", UICamera.lastHit.collider.name);
 		Assert.False(gun.noBullet_1.activeSelf || gun.noBullet_2.activeSelf);
 		Host.Run(gun.reloadtime * 2 + 0.1f);
 		Assert.Equal(2, playerstate.ammoleft);

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI UI library: only the members the game's scripts call.
+// Stand-in for the NGUI UI library: only the members the game's scripts and the example's scenes use.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -14,10 +14,38 @@ public class UI2DSprite : UIWidget { }
 public class UIPanel : MonoBehaviour { }
 public class AnimatedAlpha : MonoBehaviour { public float alpha = 1; }
 
+// On the UI root. A tap hits the enabled widget collider of the UI layer under it, in the 800x480
+// UI space centred on the screen; lastHit is that hit (an empty one when none), and the widget hit
+// gets OnClick. Scripts made before the ones that read lastHit update first, so it is set in time.
 public class UICamera : MonoBehaviour
 {
-	// No NGUI widget is hit by a tap here: stays default, so collider is null.
 	public static RaycastHit lastHit;
+
+	void Update()
+	{
+		if (!Input.GetMouseButtonDown(0)) return;
+		Vector3 tap = transform.TransformPoint(new Vector3((Input.mousePosition.x - Screen.width / 2) * (800f / Screen.width), (Input.mousePosition.y - Screen.height / 2) * (480f / Screen.height), 0));
+		lastHit = new RaycastHit();
+		foreach (BoxCollider box in FindObjectsOfType<BoxCollider>())
+		{
+			if (!box.enabled || box.gameObject.layer != gameObject.layer || box.GetComponent<UIWidget>() == null) continue;
+			Vector3 p = box.transform.InverseTransformPoint(tap) - box.center;
+			if (Mathf.Abs(p.x) > box.size.x / 2 || Mathf.Abs(p.y) > box.size.y / 2) continue;
+			lastHit.collider = box;
+			lastHit.point = tap;
+			box.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			return;
+		}
+	}
+}
+
+// A button's click: sends functionName to target.
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() { target.SendMessage(functionName, SendMessageOptions.DontRequireReceiver); }
 }
 
 public static class NGUITools
