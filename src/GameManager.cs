@@ -234,9 +234,7 @@ public class GameManager : MonoBehaviour {
 		Save_CTF.text=""+(int)CTF;
 		Kill_TLK.text=""+(int)TLK;
 		
-		// ODO is a float compared with a stored int, so any fractional gain over the record counts
-		// as a new record.
-		if(ODO>PlayerPrefs.GetInt("ODO",0))
+		if((int)ODO>PlayerPrefs.GetInt("ODO",0))
 		{
 			ODO_record.gameObject.SetActive(true);
 			PlayerPrefs.SetInt("ODO",(int)ODO);
@@ -254,10 +252,9 @@ public class GameManager : MonoBehaviour {
 			PlayerPrefs.SetInt("TLK",(int)TLK);
 		}
 		
-		// The reward label starts at 3x. addx/addy start at 2, so the first Update drops it to
-		// about 2x, then it shrinks at 2 per second until it reaches 1x.
-		addx=2f;
-		addy=2f;
+		// The reward label starts at 3x, then it shrinks at 2 per second until it reaches 1x.
+		addx=3f;
+		addy=3f;
 	}
 	public AudioSource showEndMoney;
 	public AudioClip jiajinbi;

@@ -17,7 +17,7 @@ public class InBoxSkill : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		inboxToCam = transform.position - maincam.position;
-		Vector3.ClampMagnitude(inboxToCam,1f);
+		inboxToCam = Vector3.ClampMagnitude(inboxToCam,1f);
 		delaytime += Time.deltaTime;
 		// The 0.3 s delay stops boxes swapping back and forth on consecutive frames.
 		if(delaytime>0.3f && Mathf.Abs(Vector3.Dot(transform.up,inboxToCam)) <= 0.2f)

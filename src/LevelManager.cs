@@ -139,9 +139,8 @@ public class LevelManager : MonoBehaviour {
             // Random.Range(0, 17) with ints returns 0..16. Multiplying by 0.5 and subtracting 4
             // gives offsets from -4 to 4 in half steps, so 3 becomes -2.5.
             lifestars.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
-            // This counts down by the fixed step once per rendered frame, not by real time. With a
-            // 0.02 step, 0.5 lasts 25 frames.
-            buyLifeStarsEffect -= Time.fixedDeltaTime;
+            // This counts down in real time, so a shake bought from the pause panel ends too.
+            buyLifeStarsEffect -= Time.unscaledDeltaTime;
             if (buyLifeStarsEffect <= 0f)
             {
                 ls = false;
@@ -152,7 +151,7 @@ public class LevelManager : MonoBehaviour {
         if (mb)
         {
             maxbullet.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
-            buyMaxBulletEffect -= Time.fixedDeltaTime;
+            buyMaxBulletEffect -= Time.unscaledDeltaTime;
             if (buyMaxBulletEffect <= 0f)
             {
                 mb = false;
@@ -162,7 +161,7 @@ public class LevelManager : MonoBehaviour {
         if (st)
         {
             scoretimes.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
-            buyScoreTimesEffect -= Time.fixedDeltaTime;
+            buyScoreTimesEffect -= Time.unscaledDeltaTime;
             if (buyScoreTimesEffect <= 0f)
             {
                 st = false;
@@ -172,7 +171,7 @@ public class LevelManager : MonoBehaviour {
         if (sht)
         {
             shieldtime.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
-            buyShieldTimeEffect -= Time.fixedDeltaTime;
+            buyShieldTimeEffect -= Time.unscaledDeltaTime;
             if (buyShieldTimeEffect <= 0f)
             {
                 sht = false;
@@ -182,7 +181,7 @@ public class LevelManager : MonoBehaviour {
         if (rt)
         {
             reloadtime.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
-            buyReloadTimeEffect -= Time.fixedDeltaTime;
+            buyReloadTimeEffect -= Time.unscaledDeltaTime;
             if (buyReloadTimeEffect <= 0f)
             {
                 rt = false;
@@ -192,7 +191,7 @@ public class LevelManager : MonoBehaviour {
         if (ds)
         {
             doublescore.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
-            buyDoubleScoreTimeEffect -= Time.fixedDeltaTime;
+            buyDoubleScoreTimeEffect -= Time.unscaledDeltaTime;
             if (buyDoubleScoreTimeEffect <= 0f)
             {
                 ds = false;
@@ -202,7 +201,7 @@ public class LevelManager : MonoBehaviour {
         if (hs)
         {
             headshotscore.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
-            buyHeadShotScoreTimesEffect -= Time.fixedDeltaTime;
+            buyHeadShotScoreTimesEffect -= Time.unscaledDeltaTime;
             if (buyHeadShotScoreTimesEffect <= 0f)
             {
                 hs = false;
@@ -212,7 +211,7 @@ public class LevelManager : MonoBehaviour {
         if (pt)
         {
             powerup.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
-            buyPowerUpTimeEffect -= Time.fixedDeltaTime;
+            buyPowerUpTimeEffect -= Time.unscaledDeltaTime;
             if (buyPowerUpTimeEffect <= 0f)
             {
                 pt = false;

@@ -52,9 +52,9 @@ public class UIManager : MonoBehaviour {
 		}
 		
 		if(Yinying.GetComponent<AnimatedAlpha>().alpha>depthofYinying){
-			Yinying.GetComponent<AnimatedAlpha>().alpha=Mathf.Clamp(Yinying.GetComponent<AnimatedAlpha>().alpha-1.5f*Time.fixedDeltaTime,0.0f,1.0f);
-		}else{
-			Yinying.GetComponent<AnimatedAlpha>().alpha=Mathf.Clamp(Yinying.GetComponent<AnimatedAlpha>().alpha+1.5f*Time.fixedDeltaTime,0.0f,1.0f);
+			Yinying.GetComponent<AnimatedAlpha>().alpha=Mathf.Clamp(Yinying.GetComponent<AnimatedAlpha>().alpha-1.5f*Time.unscaledDeltaTime,0.0f,1.0f);
+		}else if(Yinying.GetComponent<AnimatedAlpha>().alpha<depthofYinying){
+			Yinying.GetComponent<AnimatedAlpha>().alpha=Mathf.Clamp(Yinying.GetComponent<AnimatedAlpha>().alpha+1.5f*Time.unscaledDeltaTime,0.0f,1.0f);
 		}
 		
 	}

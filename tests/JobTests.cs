@@ -469,6 +469,13 @@ public class JobTests : Game
 		Host.Run(0.125f);
 		Assert.NotEqual(first, noBullet.noBullet1.activeSelf);
 		Assert.All(Object.FindObjectsOfType<testsceneinfo>(), t => Assert.Same(t.gameObject, t.testScene));
+		// Seen side-on from 8 m off, a metre below, the box's ammo swaps to doubleScore.
+		var box = (GameObject)Object.Instantiate(SceneManager.self.box[1], Vector3.zero, Quaternion.identity);
+		var ammo = box.transform.FindChild("ammo");
+		box.transform.position = Cam.transform.position + new Vector3(0, 1, 8) - ammo.localPosition;
+		ammo.gameObject.SetActive(true);
+		Host.Run(0.4f);
+		Assert.True(box.transform.FindChild("doubleScore").gameObject.activeSelf && !ammo.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -292,6 +292,7 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
+		public static float unscaledDeltaTime { get; internal set; }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }
@@ -419,7 +420,8 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += 1f / 60f;
+			Time.unscaledDeltaTime = 1f / 60f;
+			Time.realtimeSinceStartup += Time.unscaledDeltaTime;
 			Input.mouseDown = tap.HasValue;
 			if (tap.HasValue) Input.mousePosition = tap.Value;
 			Input.keys.Clear();
