@@ -138,7 +138,7 @@ public class LevelManager : MonoBehaviour {
         {
             // Random.Range(0, 17) with ints returns 0..16. Multiplying by 0.5 and subtracting 4
             // gives offsets from -4 to 4 in half steps, so 3 becomes -2.5.
-            lifestars.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
+            lifestars.transform.localPosition = new Vector3(Random.Range(0, 17) * 0.5f - 4f, Random.Range(0, 17) * 0.5f - 4f, 0);
             // This counts down in real time, so a shake bought from the pause panel ends too.
             buyLifeStarsEffect -= Time.unscaledDeltaTime;
             if (buyLifeStarsEffect <= 0f)
@@ -150,7 +150,7 @@ public class LevelManager : MonoBehaviour {
         }
         if (mb)
         {
-            maxbullet.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
+            maxbullet.transform.localPosition = new Vector3(Random.Range(0, 17) * 0.5f - 4f, Random.Range(0, 17) * 0.5f - 4f, 0);
             buyMaxBulletEffect -= Time.unscaledDeltaTime;
             if (buyMaxBulletEffect <= 0f)
             {
@@ -160,7 +160,7 @@ public class LevelManager : MonoBehaviour {
         }
         if (st)
         {
-            scoretimes.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
+            scoretimes.transform.localPosition = new Vector3(Random.Range(0, 17) * 0.5f - 4f, Random.Range(0, 17) * 0.5f - 4f, 0);
             buyScoreTimesEffect -= Time.unscaledDeltaTime;
             if (buyScoreTimesEffect <= 0f)
             {
@@ -170,7 +170,7 @@ public class LevelManager : MonoBehaviour {
         }
         if (sht)
         {
-            shieldtime.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
+            shieldtime.transform.localPosition = new Vector3(Random.Range(0, 17) * 0.5f - 4f, Random.Range(0, 17) * 0.5f - 4f, 0);
             buyShieldTimeEffect -= Time.unscaledDeltaTime;
             if (buyShieldTimeEffect <= 0f)
             {
@@ -180,7 +180,7 @@ public class LevelManager : MonoBehaviour {
         }
         if (rt)
         {
-            reloadtime.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
+            reloadtime.transform.localPosition = new Vector3(Random.Range(0, 17) * 0.5f - 4f, Random.Range(0, 17) * 0.5f - 4f, 0);
             buyReloadTimeEffect -= Time.unscaledDeltaTime;
             if (buyReloadTimeEffect <= 0f)
             {
@@ -190,7 +190,7 @@ public class LevelManager : MonoBehaviour {
         }
         if (ds)
         {
-            doublescore.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
+            doublescore.transform.localPosition = new Vector3(Random.Range(0, 17) * 0.5f - 4f, Random.Range(0, 17) * 0.5f - 4f, 0);
             buyDoubleScoreTimeEffect -= Time.unscaledDeltaTime;
             if (buyDoubleScoreTimeEffect <= 0f)
             {
@@ -200,7 +200,7 @@ public class LevelManager : MonoBehaviour {
         }
         if (hs)
         {
-            headshotscore.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
+            headshotscore.transform.localPosition = new Vector3(Random.Range(0, 17) * 0.5f - 4f, Random.Range(0, 17) * 0.5f - 4f, 0);
             buyHeadShotScoreTimesEffect -= Time.unscaledDeltaTime;
             if (buyHeadShotScoreTimesEffect <= 0f)
             {
@@ -210,7 +210,7 @@ public class LevelManager : MonoBehaviour {
         }
         if (pt)
         {
-            powerup.transform.localPosition = new Vector3((int)Random.Range(0, 17) * 0.5f - 4f, (int)Random.Range(0, 17) * 0.5f - 4f, 0);
+            powerup.transform.localPosition = new Vector3(Random.Range(0, 17) * 0.5f - 4f, Random.Range(0, 17) * 0.5f - 4f, 0);
             buyPowerUpTimeEffect -= Time.unscaledDeltaTime;
             if (buyPowerUpTimeEffect <= 0f)
             {

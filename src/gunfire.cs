@@ -272,12 +272,12 @@ public class gunfire : MonoBehaviour
 	/// </summary>
 	public void defineInboxpercents()
 	{
-		ammop = (int)(ammopercent);
-		doublep = (int)(ammop + doublescorepercent);
-		shieldp = (int)(doublep + shieldpercent);
+		ammop = ammopercent;
+		doublep = ammop + doublescorepercent;
+		shieldp = doublep + shieldpercent;
 		bombp = shieldp + (int)(bombpercent * PlayerPrefs.GetFloat("giftbombP", 1));
 
-		medicinep = (int)(bombp + medicinepercent);
+		medicinep = bombp + medicinepercent;
 		moneyp = medicinep + (int)(moneypercent * PlayerPrefs.GetFloat("giftmoneyP", 1));
 	}
 
