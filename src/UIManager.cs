@@ -41,7 +41,7 @@ public class UIManager : MonoBehaviour {
 		
 		//Ad SDK
 		Adunion4Unity.Instance.showInterstitialAd("gamestart");
-		Adunion4Unity.Instance.showBannerAd(7);
+		Adunion4Unity.Instance.showBannerAd(AdUnionBannerPos.POS_MID_BOTTOM);
 	}
 	
 	void Update () {
@@ -413,7 +413,7 @@ public class UIManager : MonoBehaviour {
 			box.enabled=false;
 		}
 		
-		Adunion4Unity.Instance.showBannerAd( 7);
+		Adunion4Unity.Instance.showBannerAd( AdUnionBannerPos.POS_MID_BOTTOM);
 		
 	}	
 	void gunPanelShow(){

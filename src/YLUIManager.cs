@@ -51,7 +51,7 @@ public class YLUIManager : MonoBehaviour {
 			addTime=0;
 			hourse[hourseNum].SetActive(false);
 			hourseNum++;
-			if(hourseNum>=5){
+			if(hourseNum>=hourse.Length){
 				hourseNum=0;
 			}
 			hourse[hourseNum].SetActive(true);
