@@ -17,11 +17,11 @@ public class CombineMeshes : MonoBehaviour
         transform.position = transform.TransformPoint(Vector3.zero);
 
         MeshFilter[] filters = GetComponentsInChildren<MeshFilter>();
-        MeshRenderer[] combineMeshes = GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] renderers = GetComponentsInChildren<MeshRenderer>();
         // Index 0 is this object's own filter, which is listed first, so only the children are
         // combined.
         CombineInstance[] combine = new CombineInstance[filters.Length - 1];
-        Vector3[] vec = new Vector3[filters.Length-1];
+        Vector3[] positions = new Vector3[filters.Length-1];
 
         int i = 1;
         while (i < filters.Length)
@@ -29,21 +29,21 @@ public class CombineMeshes : MonoBehaviour
             combine[i - 1].mesh = filters[i].sharedMesh;
             // localToWorldMatrix bakes each child's world placement into the combined vertices.
             combine[i - 1].transform = filters[i].transform.localToWorldMatrix;
-            vec[i-1] = filters[i].transform.position;
+            positions[i-1] = filters[i].transform.position;
 
 
             // Only the components are removed; the child GameObjects and their transforms remain.
             Destroy(filters[i]);
             // This assumes the renderers come in the same order as the filters, one per object.
-            Destroy(combineMeshes[i]);
+            Destroy(renderers[i]);
 
             i++;
         }
 
 
         // A fresh mesh is assigned so the previous mesh asset is not overwritten by the combine.
-        transform.transform.GetComponent<MeshFilter>().mesh = new Mesh();
-        transform.transform.GetComponent<MeshFilter>().mesh.CombineMeshes(combine);
+        transform.GetComponent<MeshFilter>().mesh = new Mesh();
+        transform.GetComponent<MeshFilter>().mesh.CombineMeshes(combine);
 
         transform.position = transform.InverseTransformPoint( transform.position);
 
@@ -53,7 +53,7 @@ public class CombineMeshes : MonoBehaviour
         int j = 1;
         while (j < filters.Length)
         {
-            filters[j].transform.position = vec[j-1];
+            filters[j].transform.position = positions[j-1];
             j++;
         }
 
@@ -68,7 +68,7 @@ public class CombineMeshes : MonoBehaviour
         {
             // Index 0 is this object's own renderer, so the first child's material is copied.
             ownRenderer.material = renderers[1].sharedMaterial;
-            print("娣诲姞瀹屾瘯");
+            print("添加完毕");
         }
     }
 }

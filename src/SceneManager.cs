@@ -117,7 +117,7 @@ public class SceneManager : MonoBehaviour {
 		// FindChild return null, and .gameObject then throws.
 		testScene = new GameObject[madScene[currentMadScene].transform.childCount];
 		for (int i=0;i<madScene[currentMadScene].transform.childCount;i++) {
-			testScene[i] = madScene[currentMadScene].transform.FindChild("testscene" + ((i+1).ToString())).gameObject;
+			testScene[i] = madScene[currentMadScene].transform.FindChild("testscene" + (i+1)).gameObject;
 		}
 		
         // The second-to-last section fills the starting slot, and the first section is placed at
@@ -197,7 +197,6 @@ public class SceneManager : MonoBehaviour {
         {
             Transform ti = boxs.transform.FindChild("box"+i);
             Boxstye st = ti.GetComponent<boxinfo>().myStye;
-            float hmm = ti.GetComponent<boxinfo>().howMuchMoney;
             if(st == Boxstye.Money)
             {
                 boxclone = Instantiate(box[0], ti.position,ti.rotation) as GameObject;
@@ -353,7 +352,7 @@ public class SceneManager : MonoBehaviour {
 		
 		testScene = new GameObject[madScene[currentMadScene].transform.childCount];
 		for (int i=0;i<madScene[currentMadScene].transform.childCount;i++) {
-			testScene[i] = madScene[currentMadScene].transform.FindChild("testscene" + ((i+1).ToString())).gameObject;
+			testScene[i] = madScene[currentMadScene].transform.FindChild("testscene" + (i+1)).gameObject;
 		}
 		// With 1, UpGradeScenes places testScene[0] of the new map.
 		currentScene = 1;
@@ -372,7 +371,7 @@ public class SceneManager : MonoBehaviour {
 		
 		testScene = new GameObject[madScene[currentMadScene].transform.childCount];
 		for (int i=0;i<madScene[currentMadScene].transform.childCount;i++) {
-			testScene[i] = madScene[currentMadScene].transform.FindChild("testscene" + ((i+1).ToString())).gameObject;
+			testScene[i] = madScene[currentMadScene].transform.FindChild("testscene" + (i+1)).gameObject;
 		}
 		currentScene = 1;
         playpositin = scene.transform.FindChild("Right").transform.position;
