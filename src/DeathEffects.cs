@@ -3,7 +3,6 @@
 /// </summary>
 
 using UnityEngine;
-using UnityEngine.UI;
 
 public class DeathEffects : MonoBehaviour {
 

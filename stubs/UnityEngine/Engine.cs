@@ -657,9 +657,3 @@ namespace UnityEngine
 		}
 	}
 }
-
-namespace UnityEngine.UI
-{
-	// DeathEffects.cs has `using UnityEngine.UI;`; nothing of it is called.
-	internal static class Namespace { }
-}
