@@ -1,4 +1,4 @@
-// One test for each job the game offers (../shared/JOBS.md), played through the example's scenes.
+// One test for each job the game offers, played through the example's scenes.
 using System.IO;
 using System.Linq;
 using UnityEngine;
